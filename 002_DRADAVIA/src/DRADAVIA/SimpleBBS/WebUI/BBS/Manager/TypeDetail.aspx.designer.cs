@@ -1,0 +1,7 @@
+namespace DRADAVIA.SimpleBBS.WebUI.BBS.Manager
+{
+    public partial class TypeDetail
+    {
+        protected global::DRADAVIA.SimpleBBS.WebUI.Control.Header MyHeader;
+    }
+}

@@ -1,0 +1,15 @@
+namespace DRADAVIA.SimpleBBS.WebUI.BBS.Upload {
+    
+    
+    public partial class UploadList {
+        
+        /// <summary>
+        /// MyHeader 控件。
+        /// </summary>
+        /// <remarks>
+        /// 自动生成的字段。
+        /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+        /// </remarks>
+        protected global::DRADAVIA.SimpleBBS.WebUI.Control.Header MyHeader;
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using DRADAVIA.SimpleBBS.Model;
+using DRADAVIA.SimpleBBS.BLL;
+
+namespace DRADAVIA.SimpleBBS.WebUI.ashx
+{
+    /// <summary>
+    /// Article 的摘要说明
+    /// </summary>
+    public class Article : IHttpHandler
+    {
+
+        public void ProcessRequest(HttpContext context)
+        {
+            try
+            {
+                context.Response.ContentType = "text/plain";
+
+                string returnStr = "";
+                string Id = Guid.NewGuid().ToString();
+                string Flag = context.Request.Form["Flag"];
+                string Title = context.Request.Form["Title"];
+                string CContent = context.Request.Form["CContent"];
+                string BeginTime = DateTime.Now.ToString("s");
+                string TypeId = context.Request.Form["TypeId"];
+                string TypeName = context.Request.Form["TypeName"];
+                string UserId = context.Request.Form["UserId"];
+                string UserName = context.Request.Form["UserName"];
+                string ArticleId = context.Request.Form["ArticleId"];
+                Model.Article article = new Model.Article();
+                article.Id = Id;
+                article.Title = Title;
+                article.SContent = HttpUtility.UrlDecode(CContent);
+                article.BeginTime = BeginTime;
+                article.TypeId = TypeId;
+                article.TypeName = TypeName;
+                article.UserId = UserId;
+                article.UserName = UserName;
+                BLL.ArticleBLL articlebll = new BLL.ArticleBLL();
+                switch (Flag)
+                {
+                    case "Add"://新增文章
+                        returnStr = articlebll.AddArticle(article).ToString();
+                        context.Response.Write(returnStr);
+                        break;
+                    case "DeleteArticle"://删除文章
+                        article.Id = ArticleId;
+                        returnStr = articlebll.DeleteArticle(article).ToString();
+                        context.Response.Write(returnStr);
+                        break;
+                    default:
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                context.Response.Write(ex.Message.ToString());
+            }
+        }
+
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}

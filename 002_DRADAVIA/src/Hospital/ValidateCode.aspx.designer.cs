@@ -1,0 +1,7 @@
+namespace Hospital
+{
+    public partial class ValidateCode
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}
