@@ -84,6 +84,30 @@ namespace Hospital.DAL
             }
             return ds;
         }
+        /// <summary>
+        /// 执行带参数的SQL语句，返回受影响的行数
+        /// </summary>
+        /// <param name="sql">SQL语句</param>
+        /// <param name="parameters">参数</param>
+        /// <returns></returns>
+        public int ExecuteNonQuery(string sql, params SqlParameter[] parameters)
+        {
+            SqlConnection sqlCon = _dbHelper.OleConn;
+            try
+            {
+                SqlCommand cmd = new SqlCommand(sql, sqlCon);
+                cmd.Parameters.AddRange(parameters);
+                return cmd.ExecuteNonQuery();
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+            finally
+            {
+                sqlCon.Close();
+            }
+        }
         public int DeletForm(string id)
         {
             SqlConnection sqlCon = _dbHelper.OleConn;

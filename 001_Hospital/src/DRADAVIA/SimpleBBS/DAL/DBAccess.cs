@@ -125,6 +125,16 @@ namespace DRADAVIA.SimpleBBS.DAL
         }
 
         /// <summary>
+        /// 把值写成SQL字符串常量（单引号加倍）
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        public static string SqlString(string value)
+        {
+            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+        }
+
+        /// <summary>
         /// 批量执行sql语句事物
         /// </summary>
         /// <param name="cmdtext"></param>
