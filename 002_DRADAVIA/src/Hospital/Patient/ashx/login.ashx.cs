@@ -11,7 +11,7 @@ namespace Hospital.Patient.ashx
 	/// <summary>
 	/// login 的摘要说明
 	/// </summary>
-	public class login : IHttpHandler, System.Web.SessionState.IReadOnlySessionState, System.Web.SessionState.IRequiresSessionState
+	public class login : IHttpHandler, System.Web.SessionState.IRequiresSessionState
 	{
 		public void ProcessRequest(HttpContext context)
 		{

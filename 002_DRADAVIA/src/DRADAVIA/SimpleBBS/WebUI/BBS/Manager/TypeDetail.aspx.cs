@@ -29,7 +29,7 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Manager
             {
                 Response.Write("<script>alert('请使用管理员账号登陆！')</script>");
                 string WelteLio = ConfigurationManager.AppSettings["weltelio"].ToString();
-                Response.Redirect( WelteLio + @"/BBS/Account/plogin.aspx?Url=" + WelteLio + @"/BBS/Manager/TypeDetail.aspx");
+                Response.Redirect( WelteLio + @"/BBS/Account/Plogin.aspx?Url=" + WelteLio + @"/BBS/Manager/TypeDetail.aspx");
             }
             
             TypeId = Request.QueryString["TypeId"] == null ? "" : Request.QueryString["TypeId"].ToString();

@@ -24,7 +24,7 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Manager
             {
                 Response.Write("<script>alert('请使用管理员账号登陆！')</script>");
                 string url = System.Configuration.ConfigurationManager.AppSettings["weltelio"].ToString();
-                Response.Redirect(url + "/BBS/Account/plogin.aspx?Url="+url+"/BBS/Manager/TypeList.aspx");
+                Response.Redirect(url + "/BBS/Account/Plogin.aspx?Url="+url+"/BBS/Manager/TypeList.aspx");
             }
 
             dt = bll.GetTypeList();

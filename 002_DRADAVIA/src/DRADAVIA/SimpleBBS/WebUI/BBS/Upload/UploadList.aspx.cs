@@ -43,12 +43,12 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Upload
                     {
                         strb.Append("<tr height=\"28\" class=\"tr_content\">");
                         strb.Append(" <td class=\"td_content\" align=\"center\">" + dt.Rows[i]["FileName"] + "</td>");
-                        strb.Append("<td class=\"td_content\">&nbsp;23123</td>");
 
 
                         strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["FileVersion"] + "</td>");
 
                         strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["FileSize"] + "</td>");
+                        strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["BeginTime"] + "</td>");
                         strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["FileType"] + "</td>");
                         strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["DownLoadTimes"] + "</td>");
                         if (UserName == "admin")

@@ -1,0 +1,11 @@
+<%@ Page Language="C#" Inherits="DRADAVIA.SimpleBBS.WebUI.BBS.Upload.UploadList" %>
+<%@ Register Src="~/Control/Header.ascx" TagName="Header" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>文件列表</title><script src="/js/bbs.js"></script></head>
+<body>
+    <uc:Header ID="MyHeader" runat="server" />
+    <%= strb %>
+    <ul><%= strR %></ul>
+</body>
+</html>
