@@ -53,7 +53,7 @@ case "${1:-}" in
   test)
     build
     dotnet build "$ROOT/tests/SimpleBBS.Tests.csproj" -nologo -v q
-    mkdir -p "$VAR"; rm -f "$VAR/test.sqlite" "$ROOT/tests/bin/test-file.sqlite" "$WEB/App_Data/File.sqlite"
+    mkdir -p "$VAR"; rm -f "$VAR/test.sqlite" "$WEB/App_Data/File.sqlite"
     trap stop EXIT
     start "$VAR/test.sqlite"
     export SITE="http://127.0.0.1:$SITE_PORT"

@@ -48,6 +48,7 @@ namespace SimpleBBS.Tests
         {
             HttpContext context = new HttpContext(new HttpRequest("", "http://localhost" + path, query), new HttpResponse(output));
             SessionStateUtility.AddHttpSessionStateToContext(context, session);
+            UseAppConfig();
             return context;
         }
 
@@ -55,6 +56,12 @@ namespace SimpleBBS.Tests
         {
             SessionStateItemCollection items = new SessionStateItemCollection();
             if (userName != null) items["UserName"] = userName;
+            return Session(items);
+        }
+
+        /// <summary>Mono 的 HttpSessionStateContainer 没有索引器：测试经 items 读写 Session</summary>
+        public static HttpSessionStateContainer Session(SessionStateItemCollection items)
+        {
             return new HttpSessionStateContainer("test", items, new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
         }
 
@@ -62,19 +69,27 @@ namespace SimpleBBS.Tests
         {
             StringWriter output = new StringWriter();
             handler.ProcessRequest(Context(path, query, session, output));
+            UseAppConfig();
             return output.ToString();
         }
 
         /// <summary>
-        /// 在进程内运行页面的 Page_Load。Mono 构造 Page 时换上了网站的配置系统（进程外没有宿主，读不到配置），
-        /// 所以构造后换回应用程序配置，再把请求上下文交给页面。
+        /// Mono 的 System.Web 会换上网站的配置系统，进程外没有宿主时读不到配置：换回应用程序自己的配置
         /// </summary>
+        static void UseAppConfig()
+        {
+            FieldInfo system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            system.SetValue(null, Activator.CreateInstance(typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
+        }
+
+        /// <summary>在进程内运行页面的 Page_Load（页面构造之后才交给它请求上下文）</summary>
         public static T Load<T>(string path, string query, string userName) where T : Page, new()
         {
             T page = new T();
-            FieldInfo system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
-            system.SetValue(null, Activator.CreateInstance(typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
-            typeof(Page).GetField("_context", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, Context(path, query, Session(userName), new StringWriter()));
+            HttpContext context = Context(path, query, Session(userName), new StringWriter());
+            typeof(Page).GetField("_context", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, context);
+            typeof(Page).GetField("_request", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, context.Request);
+            typeof(Page).GetField("_response", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, context.Response);
             typeof(T).GetMethod("Page_Load", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
             return page;
         }
