@@ -57,7 +57,7 @@ case "${1:-}" in
     trap stop EXIT
     start "$VAR/test.sqlite"
     export SITE="http://127.0.0.1:$SITE_PORT"
-    mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe "$ROOT/tests/bin/SimpleBBS.Tests.dll" -noshadow -parallel none
+    mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe "$ROOT/tests/bin/SimpleBBS.Tests.dll" -noshadow -parallel none
     ;;
   *) echo "usage: ./run.sh build | start | stop | test" >&2; exit 2 ;;
 esac
