@@ -189,9 +189,9 @@ namespace SimpleBBS.Tests
             Assert.DoesNotContain(id, Site.Get("/BBS/Manager/CheckUser.aspx"));
         }
 
-        static string AddCategory(string name, string parentId)
+        static string AddCategory(string name, string parentId, int sortNum = 1)
         {
-            Assert.Equal("1", Site.Get("/ashx/Manager.ashx", "Flag=AddFileType&FileTypeName=" + name + "&FileTypeContent=about&SortNum=1&ParentId=" + parentId));
+            Assert.Equal("1", Site.Get("/ashx/Manager.ashx", "Flag=AddFileType&FileTypeName=" + name + "&FileTypeContent=about&SortNum=" + sortNum + "&ParentId=" + parentId));
             return new FileTypeBLL().GetUploadList(parentId).Select("TypeName='" + name + "'")[0]["Id"].ToString();
         }
 
@@ -222,7 +222,8 @@ namespace SimpleBBS.Tests
         public void Files_are_added_edited_listed_under_their_category_and_deleted()
         {
             Assert.Contains("TextBox1", Site.Get("/Test.aspx"));
-            string typeId = Unique();
+            AddCategory("c" + Unique(), "0");
+            string typeId = AddCategory("c" + Unique(), "0", 2);
             string form = "&FileName=a.zip&FileUrl=/files/a.zip&FileVersion=1.5&FileSize=3MB&FileType=zip&SortNum=1&TypeId=" + typeId;
             Assert.Equal("1", Site.Get("/ashx/Manager.ashx", "Flag=AddUpload" + form));
             string list = Site.Get("/BBS/Upload/UploadList.aspx?ParentId=" + typeId);
@@ -235,7 +236,9 @@ namespace SimpleBBS.Tests
             Assert.Contains("class='EditUpload'  FileId='" + id + "'", admin);
             Assert.Contains("class='DeleteUpload'  FileId='" + id + "'", admin);
             Assert.Equal("1", Site.Get("/ashx/Manager.ashx", "Flag=EditUpload&FileId=" + id + form.Replace("1.5", "2.0")));
-            Assert.Contains("name=\"FileVersion\" value=\"2.0\"", Site.Get("/BBS/Upload/AddUpload.aspx?FileId=" + id));
+            string edit = Site.Get("/BBS/Upload/AddUpload.aspx?FileId=" + id);
+            Assert.Contains("name=\"FileVersion\" value=\"2.0\"", edit);
+            Assert.Contains("value=\"" + typeId + "\" selected>", edit);
             Assert.Equal("1", Site.Get("/ashx/Manager.ashx", "Flag=DeleteUpload&FileId=" + id));
             Assert.Contains("暂时没有下载信息", Site.Get("/BBS/Upload/UploadList.aspx?ParentId=" + typeId));
         }

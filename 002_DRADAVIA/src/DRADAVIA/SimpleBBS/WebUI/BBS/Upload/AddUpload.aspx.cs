@@ -36,12 +36,14 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Upload
             UserName = Session["UserName"] == null ? "" : Session["UserName"].ToString();
             FileId = Request.QueryString["FileId"] == null ? "" : Request.QueryString["FileId"].ToString();
             fType = fbll.GetUploadList("0");
+            TypeInfo = string.IsNullOrEmpty(FileId) ? TypeInfo : tbll.GetUploadById(FileId);
+            ParentId = string.IsNullOrEmpty(FileId) ? "" : TypeInfo.Rows[0]["TypeId"].ToString();
             strb2.Append("  <label>分类</label>");
             strb2.Append("<select Id=\"Type1\" style=\"width:170px\" class=\"TypeList\">");
             for (int i = 0; i < fType.Rows.Count; i++)
             {
 
-                if (fType.Rows[i]["Id"].ToString() == FileId)
+                if (fType.Rows[i]["Id"].ToString() == ParentId)
                 {
                     strb2.Append(" <option value=\"" + fType.Rows[i]["Id"].ToString() + "\" selected>" + fType.Rows[i]["TypeName"].ToString() + "</option>");
                 }
@@ -58,7 +60,6 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Upload
             strb2.Append("</select>");
             if (!string.IsNullOrEmpty(FileId))
             {
-                TypeInfo = tbll.GetUploadById(FileId);
                 FileName = TypeInfo.Rows[0]["FileName"].ToString();
                 FileUrl = TypeInfo.Rows[0]["FileUrl"].ToString();
                 FileVersion = TypeInfo.Rows[0]["FileVersion"].ToString();
