@@ -36,8 +36,19 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Upload
             UserName = Session["UserName"] == null ? "" : Session["UserName"].ToString();
             FileId = Request.QueryString["FileId"] == null ? "" : Request.QueryString["FileId"].ToString();
             fType = fbll.GetUploadList("0");
-            TypeInfo = string.IsNullOrEmpty(FileId) ? TypeInfo : tbll.GetUploadById(FileId);
-            ParentId = string.IsNullOrEmpty(FileId) ? "" : TypeInfo.Rows[0]["TypeId"].ToString();
+            if (!string.IsNullOrEmpty(FileId))
+            {
+                TypeInfo = tbll.GetUploadById(FileId);
+                ParentId = TypeInfo.Rows[0]["TypeId"].ToString();
+                FileName = TypeInfo.Rows[0]["FileName"].ToString();
+                FileUrl = TypeInfo.Rows[0]["FileUrl"].ToString();
+                FileVersion = TypeInfo.Rows[0]["FileVersion"].ToString();
+                FileSize = TypeInfo.Rows[0]["FileSize"].ToString();
+                FileType = TypeInfo.Rows[0]["FileType"].ToString();
+                SortNum = TypeInfo.Rows[0]["SortNum"].ToString();
+
+
+            }
             strb2.Append("  <label>分类</label>");
             strb2.Append("<select Id=\"Type1\" style=\"width:170px\" class=\"TypeList\">");
             for (int i = 0; i < fType.Rows.Count; i++)
@@ -58,17 +69,6 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Upload
 
             }
             strb2.Append("</select>");
-            if (!string.IsNullOrEmpty(FileId))
-            {
-                FileName = TypeInfo.Rows[0]["FileName"].ToString();
-                FileUrl = TypeInfo.Rows[0]["FileUrl"].ToString();
-                FileVersion = TypeInfo.Rows[0]["FileVersion"].ToString();
-                FileSize = TypeInfo.Rows[0]["FileSize"].ToString();
-                FileType = TypeInfo.Rows[0]["FileType"].ToString();
-                SortNum = TypeInfo.Rows[0]["SortNum"].ToString();
-
-
-            }
 
 
 
