@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SQLite;
 using DRADAVIA.SimpleBBS.BLL;
 using DRADAVIA.SimpleBBS.DAL;
 using DRADAVIA.SimpleBBS.Model;
@@ -166,6 +167,19 @@ namespace SimpleBBS.Tests
             string answer = new DBAccess().InsertAll(new[] { "insert into [Type] (Id,TypeName,SortNum,IsDel) values ('" + id + "','x',1,0)", "insert into NoSuchTable values (1)" });
             Assert.Equal("0", answer);
             Assert.Equal(0, new TypeBLL().GetTypeById(id).Rows.Count);
+        }
+
+        [Fact]
+        public void Data_helpers_run_a_statement_once_return_the_scalar_and_raise_a_failed_write()
+        {
+            string id = Unique();
+            Assert.Equal(0, new DBAccess().GetData("insert into [Type] (Id,TypeName,SortNum,IsDel) values ('" + id + "','x',1,0)").Rows.Count);
+            Assert.Equal(1, new TypeBLL().GetTypeById(id).Rows.Count);
+            new SQLiteDBHelper().CreateDB();
+            Assert.Equal(0, Convert.ToInt32(new SQLiteDBHelper().ExecuteScalar("select count(*) from [File] where Id=@Id", new[] { new SQLiteParameter("@Id", id) })));
+            Assert.ThrowsAny<Exception>(() => DBAccess.ExcuteSqlQuery("insert into NoSuchTable values (1)"));
+            Assert.ThrowsAny<Exception>(() => SQLiteDBHelper.ExcuteSqlQuery("insert into NoSuchTable values (1)"));
+            Assert.ThrowsAny<Exception>(() => new Hospital.DAL.PatientDAL().ExcuteSqlQuery("insert into NoSuchTable values (1)"));
         }
     }
 }

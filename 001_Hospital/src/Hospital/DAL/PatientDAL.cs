@@ -49,6 +49,7 @@ namespace Hospital.DAL
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
@@ -122,6 +123,10 @@ namespace Hospital.DAL
             catch (Exception)
             {
                 return -1;
+            }
+            finally
+            {
+                sqlCon.Close();
             }
             return result;
         }

@@ -32,9 +32,8 @@ namespace DRADAVIA.SimpleBBS.DAL
             myda.SelectCommand = mycmd;
             mycmd.CommandTimeout = 5000;
             myda.Fill(Ds);
-            mycmd.ExecuteNonQuery();
             con1.Close();
-            if (myda != null)
+            if (Ds.Tables.Count > 0)
             {   
                 dt = Ds.Tables[0];
             }
@@ -115,6 +114,7 @@ namespace DRADAVIA.SimpleBBS.DAL
             }
             catch (Exception)
             {
+                throw;
             }finally
             {
                 if (sqlCon != null) 

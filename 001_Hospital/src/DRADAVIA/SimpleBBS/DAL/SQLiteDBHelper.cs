@@ -60,6 +60,7 @@ namespace DRADAVIA.SimpleBBS.DAL {
                     cmd.CommandText = sqlQuery;
                     cmd.ExecuteNonQuery();
                 } catch (Exception) {
+                    throw;
                 } finally {
                     if (sqlCon != null) {
                         sqlCon.Close();
@@ -123,7 +124,7 @@ namespace DRADAVIA.SimpleBBS.DAL {
             }
         }
         /// <summary>
-        /// 执行一个查询，并以DataTable形式返回查询结果
+        /// 执行一个查询，返回结果第一行第一列的值
         /// </summary>
         /// <param name="sql">SQL</param>
         /// <param name="parameters"></param>
@@ -136,10 +137,8 @@ namespace DRADAVIA.SimpleBBS.DAL {
                 if (parameters != null) {
                     cmd.Parameters.AddRange(parameters);
                 }
-                SQLiteDataAdapter adapter = new SQLiteDataAdapter(cmd);
-                DataTable result = new DataTable();
-                adapter.Fill(result);
-                return result;
+                connection.Open();
+                return cmd.ExecuteScalar();
             }
         }
         /// <summary>
