@@ -43,10 +43,12 @@ namespace SimpleBBS.Tests
             return HttpUtility.UrlEncode(value);
         }
 
-        /// <summary>进程内的请求：query 同时作为表单字段读取（Request[...]）</summary>
+        /// <summary>进程内的请求：query 同时作为表单字段读取（Request[...] 与 Request.Form；Mono 的字段 form 换成 query 的集合）</summary>
         public static HttpContext Context(string path, string query, HttpSessionStateContainer session, StringWriter output)
         {
-            HttpContext context = new HttpContext(new HttpRequest("", "http://localhost" + path, query), new HttpResponse(output));
+            HttpRequest request = new HttpRequest("", "http://localhost" + path, query);
+            typeof(HttpRequest).GetField("form", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(request, typeof(HttpRequest).GetField("query_string_nvc", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(request));
+            HttpContext context = new HttpContext(request, new HttpResponse(output));
             SessionStateUtility.AddHttpSessionStateToContext(context, session);
             UseAppConfig();
             return context;

@@ -86,7 +86,10 @@ namespace SimpleBBS.Tests
             items["ValationNo"] = 4321;
             Assert.Contains("ValiErr", Login(session, "admin", "admin123", "1234"));
             Assert.Contains("\"result\":\"False\"", Login(session, "admin", "wrong", "4321"));
+            Assert.Contains("ValiErr", Login(session, "admin", "admin123", "4321"));
+            items["ValationNo"] = 4321;
             Assert.Contains("\"result\":\"False\"", Login(session, "nobody" + Unique(), "admin123", "4321"));
+            items["ValationNo"] = 4321;
 
             Hospital.Model.Patient p = DataRuleTests.NewPatient("8FE4C11451281C094A6578E6DDBF5EED");
             new PatientBLL().PatientInto(p);
@@ -99,13 +102,14 @@ namespace SimpleBBS.Tests
         {
             string board = "b" + Unique();
             string typeId = NewBoard(board);
-            for (int i = 1; i <= 4; i++) NewArticle(typeId, "t" + i + board, "2026-0" + i + "-01T00:00:00");
+            for (int i = 1; i <= 4; i++) NewArticle(typeId, "t" + i + board + " 1<2", "2026-0" + i + "-01T00:00:00");
             string first = Site.Get("/BBS/WebUI/ArticleList.aspx?Id=" + typeId);
             Assert.True(first.IndexOf("t4" + board) < first.IndexOf("t3" + board) && first.IndexOf("t2" + board) < first.IndexOf("t1" + board));
+            Assert.Contains("t4" + board + " 1&lt;2</a>", first);
 
             string home = Site.Get("/BBS/WebUI/ArticleTypeList.aspx");
             Assert.Contains(board + "</a>", home);
-            Assert.Contains("t2" + board, home);
+            Assert.Contains("t2" + board + " 1&lt;2</a>", home);
             Assert.DoesNotContain("t1" + board, home);
         }
 
@@ -117,25 +121,35 @@ namespace SimpleBBS.Tests
             Assert.Contains("\" selected>" + board, Site.Get("/BBS/WebUI/ArticleAdd.aspx?TypeId=" + typeId));
             string title = "a" + Unique();
             string content = Site.Encode(Site.Encode("内容 <b>粗</b> & 100%"));
-            Assert.Equal("1", Site.Get("/ashx/Article.ashx", "Flag=Add&Title=" + title + "&CContent=" + content + "&TypeId=" + typeId + "&TypeName=" + board + "&UserId=u1&UserName=admin"));
-            string id = new ArticleBLL().GetArticleListByType(typeId).Rows[0]["Id"].ToString();
+            SessionStateItemCollection items = new SessionStateItemCollection();
+            items["UserId"] = "u1";
+            items["UserName"] = "lisi";
+            Assert.Equal("1", Site.Handle(new DRADAVIA.SimpleBBS.WebUI.ashx.Article(), "/ashx/Article.ashx", "Flag=Add&Title=" + title + "&CContent=" + content + "&TypeId=" + typeId + "&TypeName=" + board + "&UserId=u2&UserName=admin", Site.Session(items)));
+            DataRow article = new ArticleBLL().GetArticleListByType(typeId).Rows[0];
+            Assert.Equal("lisi", article["UserName"]);
+            string id = article["Id"].ToString();
 
-            foreach (string reply in new[] { "one", "two" })
-                Assert.Equal("1", Site.Get("/ashx/Comment.ashx", "Flag=CommentAdd&ArticleId=" + id + "&CContent=" + reply + "&ParentId=" + id + "&UserId=u1&UserName=lisi"));
+            foreach (string reply in new[] { "one", "two & 2<3" })
+                Assert.Equal("1", Site.Handle(new DRADAVIA.SimpleBBS.WebUI.ashx.Comment(), "/ashx/Comment.ashx", "Flag=CommentAdd&ArticleId=" + id + "&CContent=" + Site.Encode(reply) + "&ParentId=" + id + "&UserId=u2&UserName=admin", Site.Session(items)));
             string page = Site.Get("/BBS/WebUI/ArticleDetail.aspx?Id=" + id);
             Assert.Contains(title, page);
             Assert.Contains(board, page);
             Assert.Contains("内容 <b>粗</b> & 100%", page);
             Assert.True(page.IndexOf("#1楼") < page.IndexOf("<p>one</p>") && page.IndexOf("<p>one</p>") < page.IndexOf("#2楼 "));
+            Assert.Contains("<p>two &amp; 2&lt;3</p>", page);
             Assert.Contains("|lisi", Site.Get("/BBS/WebUI/ArticleList.aspx?Id=" + typeId));
         }
 
         [Fact]
         public void Admin_deletes_an_article_from_the_admin_list()
         {
-            string id = NewArticle("x", "d" + Unique(), "2026-01-01T00:00:00");
-            Assert.Contains("ArticleId=\"" + id + "\" class=\"DeleteArticle\"", Site.Load<DeleteTypeList>("/BBS/Manager/DeleteTypeList.aspx", "", "admin").strb.ToString());
-            Assert.Equal("1", Site.Get("/ashx/Article.ashx", "Flag=DeleteArticle&ArticleId=" + id));
+            string title = "d" + Unique();
+            string id = NewArticle("x", title + " 1<2", "2026-01-01T00:00:00");
+            string list = Site.Load<DeleteTypeList>("/BBS/Manager/DeleteTypeList.aspx", "", "admin").strb.ToString();
+            Assert.Contains("ArticleId=\"" + id + "\" class=\"DeleteArticle\"", list);
+            Assert.Contains(title + " 1&lt;2</a>", list);
+            Assert.Equal("0", Site.Get("/ashx/Article.ashx", "Flag=DeleteArticle&ArticleId=" + id));
+            Assert.Equal("1", Site.Handle(new DRADAVIA.SimpleBBS.WebUI.ashx.Article(), "/ashx/Article.ashx", "Flag=DeleteArticle&ArticleId=" + id, Site.Session("admin")));
             Assert.DoesNotContain(id, Site.Load<DeleteTypeList>("/BBS/Manager/DeleteTypeList.aspx", "", "admin").strb.ToString());
         }
 
@@ -163,7 +177,7 @@ namespace SimpleBBS.Tests
         [Fact]
         public void Admin_pages_send_anyone_else_to_the_login_page()
         {
-            foreach (string page in new[] { "TypeList", "TypeDetail", "DeleteTypeList" })
+            foreach (string page in new[] { "TypeList", "TypeDetail", "DeleteTypeList", "CheckUser" })
             {
                 using (HttpWebResponse r = Site.Send("/BBS/Manager/" + page + ".aspx"))
                 {
@@ -178,20 +192,23 @@ namespace SimpleBBS.Tests
         public void Admin_approves_locks_and_deletes_users()
         {
             Hospital.Model.Patient p = DataRuleTests.NewPatient();
+            p.NickName = "A & B Co.";
             new PatientBLL().PatientInto(p);
             string id = new PatientBLL().Getdetail(p).Rows[0]["Id"].ToString();
-            Assert.Contains("class='OpenUser' UserId='" + id + "'", Site.Get("/BBS/Manager/CheckUser.aspx"));
+            string users = Site.Load<CheckUser>("/BBS/Manager/CheckUser.aspx", "", "admin").strb.ToString();
+            Assert.Contains("class='OpenUser' UserId='" + id + "'", users);
+            Assert.Contains(">A &amp; B Co.</td>", users);
             foreach (string flag in new[] { "Pass:0", "Close:2", "Delete:1" })
             {
                 Assert.Equal("1", Site.Get("/ashx/Manager.ashx", "Flag=" + flag.Split(':')[0] + "&UserId=" + id));
                 Assert.Equal(flag.Split(':')[1], new PatientBLL().Getdetail(p).Rows[0]["IsDel"].ToString());
             }
-            Assert.DoesNotContain(id, Site.Get("/BBS/Manager/CheckUser.aspx"));
+            Assert.DoesNotContain(id, Site.Load<CheckUser>("/BBS/Manager/CheckUser.aspx", "", "admin").strb.ToString());
         }
 
         static string AddCategory(string name, string parentId, int sortNum = 1)
         {
-            Assert.Equal("1", Site.Get("/ashx/Manager.ashx", "Flag=AddFileType&FileTypeName=" + name + "&FileTypeContent=about&SortNum=" + sortNum + "&ParentId=" + parentId));
+            Assert.Equal("1", Site.Get("/ashx/Manager.ashx", "Flag=AddFileType&FileTypeName=" + Site.Encode(name) + "&FileTypeContent=about&SortNum=" + sortNum + "&ParentId=" + parentId));
             return new FileTypeBLL().GetUploadList(parentId).Select("TypeName='" + name + "'")[0]["Id"].ToString();
         }
 
@@ -200,11 +217,11 @@ namespace SimpleBBS.Tests
         {
             string top = "c" + Unique();
             string topId = AddCategory(top, "0");
-            string secondId = AddCategory("second" + top, topId);
+            string secondId = AddCategory("second" + top + " & co", topId);
             AddCategory("third" + top, secondId);
             string tree = Site.Get("/BBS/Upload/FileTypeList.aspx");
             Assert.Contains("UploadList.aspx?ParentId=" + topId + "\">" + top + "</a>", tree);
-            Assert.Contains("<span>second" + top + "</span>", tree);
+            Assert.Contains("<span>second" + top + " &amp; co</span>", tree);
             Assert.Contains("*third" + top, tree);
             Assert.Contains("value=\"" + topId + "\" >" + top, Site.Get("/BBS/Upload/AddUpload.aspx"));
             Assert.Contains("name=\"FileTypeName\" value=\"" + top + "\"", Site.Get("/BBS/Upload/FileTypeAdd.aspx?Id=" + topId));
@@ -212,7 +229,7 @@ namespace SimpleBBS.Tests
             string type2 = Site.Get("/ashx/Manager.ashx", "Flag=GetFileType&ParentId=" + topId);
             Assert.Contains("<select Id=\"Type2\"", type2);
             Assert.Contains("onchange=\"GetTypeList();\"", type2);
-            Assert.Contains(">second" + top, type2);
+            Assert.Contains(">second" + top + " &amp; co</option>", type2);
             string type3 = Site.Get("/ashx/Manager.ashx", "Flag=GetFileType2&ParentId=" + secondId);
             Assert.Contains("<select Id=\"Type3\"", type3);
             Assert.Contains(">third" + top, type3);
@@ -224,10 +241,10 @@ namespace SimpleBBS.Tests
             Assert.Contains("TextBox1", Site.Get("/Test.aspx"));
             AddCategory("c" + Unique(), "0");
             string typeId = AddCategory("c" + Unique(), "0", 2);
-            string form = "&FileName=a.zip&FileUrl=/files/a.zip&FileVersion=1.5&FileSize=3MB&FileType=zip&SortNum=1&TypeId=" + typeId;
+            string form = "&FileName=a.zip&FileUrl=" + Site.Encode("/files/a.zip?v=1&t=2") + "&FileVersion=1.5&FileSize=3MB&FileType=zip&SortNum=1&TypeId=" + typeId;
             Assert.Equal("1", Site.Get("/ashx/Manager.ashx", "Flag=AddUpload" + form));
             string list = Site.Get("/BBS/Upload/UploadList.aspx?ParentId=" + typeId);
-            Assert.Contains("<a href=\"/files/a.zip\">", list);
+            Assert.Contains("<a href=\"/files/a.zip?v=1&amp;t=2\">", list);
             Assert.DoesNotContain("EditUpload", list);
             Assert.Matches("a.zip</td><td[^>]*>1.5</td><td[^>]*>3MB</td><td[^>]*>[^<]*2\\d{3}[^<]*</td><td[^>]*>zip</td><td[^>]*>0</td>", list);
 

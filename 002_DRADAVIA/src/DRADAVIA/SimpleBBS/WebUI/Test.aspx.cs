@@ -21,7 +21,7 @@ namespace DRADAVIA.SimpleBBS.WebUI
         {
             StringBuilder sb = new StringBuilder();
             string url = TextBox1.Text;
-            WebRequest wr = WebRequest.Create(url);
+            WebRequest wr = WebRequest.CreateHttp(url);
             WebResponse resp = wr.GetResponse();
             StreamReader sr = new StreamReader(resp.GetResponseStream(), Encoding.GetEncoding("utf-8"));
             string input = sr.ReadToEnd();

@@ -35,12 +35,12 @@ namespace Hospital.Patient.ashx
 
 
                 //返回客户端
-                string callbackFunc = context.Request["jsoncallback"];
+                string callbackFunc = HttpUtility.HtmlEncode(context.Request["jsoncallback"]);
                 context.Response.Write(callbackFunc + "({\"retvalue\":true})");  //此处责回实体对象
             }
             catch
             {
-                string callbackFunc = context.Request["jsoncallback"];
+                string callbackFunc = HttpUtility.HtmlEncode(context.Request["jsoncallback"]);
                 context.Response.Write(callbackFunc + "({\"retvalue\":true})");  //此处责回实体对象
             }
         }

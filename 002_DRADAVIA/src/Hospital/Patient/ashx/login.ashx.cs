@@ -46,6 +46,7 @@ namespace Hospital.Patient.ashx
 							return;
 						}
 					}
+					context.Session.Remove("ValationNo");//验证码只能使用一次
 					Hospital.Model.Patient model = new Hospital.Model.Patient();
 					model.Name = context.Request["userName"].Trim(); ;
 					model.Password = context.Request["password"].Trim();

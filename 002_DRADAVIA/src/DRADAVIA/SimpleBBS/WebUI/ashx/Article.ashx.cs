@@ -10,7 +10,7 @@ namespace DRADAVIA.SimpleBBS.WebUI.ashx
     /// <summary>
     /// Article 的摘要说明
     /// </summary>
-    public class Article : IHttpHandler
+    public class Article : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
 
         public void ProcessRequest(HttpContext context)
@@ -27,8 +27,8 @@ namespace DRADAVIA.SimpleBBS.WebUI.ashx
                 string BeginTime = DateTime.Now.ToString("s");
                 string TypeId = context.Request.Form["TypeId"];
                 string TypeName = context.Request.Form["TypeName"];
-                string UserId = context.Request.Form["UserId"];
-                string UserName = context.Request.Form["UserName"];
+                string UserId = context.Session["UserId"] == null ? "" : context.Session["UserId"].ToString();
+                string UserName = context.Session["UserName"] == null ? "" : context.Session["UserName"].ToString();
                 string ArticleId = context.Request.Form["ArticleId"];
                 Model.Article article = new Model.Article();
                 article.Id = Id;
@@ -46,9 +46,9 @@ namespace DRADAVIA.SimpleBBS.WebUI.ashx
                         returnStr = articlebll.AddArticle(article).ToString();
                         context.Response.Write(returnStr);
                         break;
-                    case "DeleteArticle"://删除文章
+                    case "DeleteArticle"://删除文章（仅管理员）
                         article.Id = ArticleId;
-                        returnStr = articlebll.DeleteArticle(article).ToString();
+                        returnStr = UserName == "admin" ? articlebll.DeleteArticle(article).ToString() : "0";
                         context.Response.Write(returnStr);
                         break;
                     default:

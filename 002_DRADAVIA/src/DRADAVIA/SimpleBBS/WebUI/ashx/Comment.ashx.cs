@@ -10,7 +10,7 @@ namespace DRADAVIA.SimpleBBS.WebUI.ashx
     /// <summary>
     /// Comment 的摘要说明
     /// </summary>
-    public class Comment : IHttpHandler
+    public class Comment : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
 
         public void ProcessRequest(HttpContext context)
@@ -26,8 +26,8 @@ namespace DRADAVIA.SimpleBBS.WebUI.ashx
                 string CContent = context.Request.Form["CContent"];
                 string BeginTime = DateTime.Now.ToString("s");
                 string ParentId = context.Request.Form["ParentId"];
-                string UserId = context.Request.Form["UserId"];
-                string UserName = context.Request.Form["UserName"];
+                string UserId = context.Session["UserId"] == null ? "" : context.Session["UserId"].ToString();
+                string UserName = context.Session["UserName"] == null ? "" : context.Session["UserName"].ToString();
                 Model.Comment c_com = new Model.Comment();
                 c_com.Id = Id;
                 c_com.ArticleId = ArticleId;

@@ -159,11 +159,11 @@ namespace DRADAVIA.SimpleBBS.WebUI.ashx
                         {
                             if (Dt.Rows[i]["Id"].ToString() == TypeId)
                             {
-                                str.Append(" <option value=\"" + Dt.Rows[i]["Id"].ToString() + "\" selected>" + Dt.Rows[i]["TypeName"].ToString() + "</option>");
+                                str.Append(" <option value=\"" + Dt.Rows[i]["Id"].ToString() + "\" selected>" + HttpUtility.HtmlEncode(Dt.Rows[i]["TypeName"].ToString()) + "</option>");
                             }
                             else
                             {
-                                str.Append(" <option value=\"" + Dt.Rows[i]["Id"].ToString() + "\" >" + Dt.Rows[i]["TypeName"].ToString() + "</option>");
+                                str.Append(" <option value=\"" + Dt.Rows[i]["Id"].ToString() + "\" >" + HttpUtility.HtmlEncode(Dt.Rows[i]["TypeName"].ToString()) + "</option>");
                             }
                         }
                         str.Append("</select>");
@@ -181,11 +181,11 @@ namespace DRADAVIA.SimpleBBS.WebUI.ashx
                         {
                             if (Dt.Rows[i]["Id"].ToString() == TypeId)
                             {
-                                str.Append(" <option value=\"" + Dt.Rows[i]["Id"].ToString() + "\" selected>" + Dt.Rows[i]["TypeName"].ToString() + "</option>");
+                                str.Append(" <option value=\"" + Dt.Rows[i]["Id"].ToString() + "\" selected>" + HttpUtility.HtmlEncode(Dt.Rows[i]["TypeName"].ToString()) + "</option>");
                             }
                             else
                             {
-                                str.Append(" <option value=\"" + Dt.Rows[i]["Id"].ToString() + "\" >" + Dt.Rows[i]["TypeName"].ToString() + "</option>");
+                                str.Append(" <option value=\"" + Dt.Rows[i]["Id"].ToString() + "\" >" + HttpUtility.HtmlEncode(Dt.Rows[i]["TypeName"].ToString()) + "</option>");
                             }
                         }
                         str.Append("</select>");

@@ -105,6 +105,7 @@ document.addEventListener('submit', function (e) {
         if (d.flag == 'Login') {
             var j = JSON.parse(r);
             if (j.result == 'True') { location.href = j.Url || '/BBS/WebUI/ArticleTypeList.aspx'; return; }
+            f.querySelector('img').src = '/ValidateCode.aspx?' + Math.random(); // 验证码只能用一次：换一张
             result.textContent = { ValiErr: '验证码错误', False: '用户名或密码错误', IsNotCheck: '账号未审核或已锁定' }[j.result] || r;
         } else if (result) {
             result.textContent = r == 'true' ? '注册成功，请等待管理员审核' : '注册失败，用户名可能已存在';

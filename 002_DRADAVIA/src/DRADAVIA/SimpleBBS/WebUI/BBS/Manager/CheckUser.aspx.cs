@@ -19,8 +19,11 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Manager
         protected void Page_Load(object sender, EventArgs e)
         {
              UserName = Session["UserName"] == null ?  "" : Session["UserName"].ToString();
-            
-                
+            if (UserName != "admin")
+            {
+                string url = System.Configuration.ConfigurationManager.AppSettings["weltelio"].ToString();
+                Response.Redirect(url + "/BBS/Account/Plogin.aspx?Url=" + url + "/BBS/Manager/CheckUser.aspx");
+            }
             dt = bll.GetList();
             strb.Append(" <table width=\"100%\" border=\"0\" align=\"center\" cellpadding=\"0\" cellspacing=\"1\" class=\"BBSTableBg\">");
             strb.Append(" <tbody>");
@@ -38,9 +41,9 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Manager
                 {
                     string sex = "先生";
                     strb.Append("<tr height=\"28\" class=\"tr_content\">");
-                    strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["Name"] + "</td>");
-                    strb.Append(" <td class=\"td_content\">" + dt.Rows[i]["RealName"] + "</td>");
-                    strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["NickName"] + "</td>");
+                    strb.Append("<td class=\"td_content\" align=\"center\">" + Server.HtmlEncode(dt.Rows[i]["Name"].ToString()) + "</td>");
+                    strb.Append(" <td class=\"td_content\">" + Server.HtmlEncode(dt.Rows[i]["RealName"].ToString()) + "</td>");
+                    strb.Append("<td class=\"td_content\" align=\"center\">" + Server.HtmlEncode(dt.Rows[i]["NickName"].ToString()) + "</td>");
                     try
                     {
                         if (dt.Rows[i]["Sex"].ToString() == "1")

@@ -72,14 +72,14 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Manager
 
                         strb.Append("<td class=\"td_content\" align=\"center\">");
                         strb.Append("<img src=\"/images/bbsmail.gif\" /></td>");
-                        strb.Append("<td class=\"td_content\">&nbsp;<a href=\"/BBS/WebUI/ArticleDetail.aspx?Id=" + DtArticle.Rows[i]["Id"].ToString() + "\" title=\"fsdsdf\">" + DtArticle.Rows[i]["Title"] + "</a></td>");
-                        strb.Append("<td class=\"td_content\" align=\"center\">" + DtArticle.Rows[i]["UserName"] + "</td>");
+                        strb.Append("<td class=\"td_content\">&nbsp;<a href=\"/BBS/WebUI/ArticleDetail.aspx?Id=" + DtArticle.Rows[i]["Id"].ToString() + "\" title=\"fsdsdf\">" + Server.HtmlEncode(DtArticle.Rows[i]["Title"].ToString()) + "</a></td>");
+                        strb.Append("<td class=\"td_content\" align=\"center\">" + Server.HtmlEncode(DtArticle.Rows[i]["UserName"].ToString()) + "</td>");
                         DataTable dt = cbll.GetCommentByArticleId(DtArticle.Rows[i]["Id"].ToString());
                         int CommentCount = dt.Rows.Count;
                         strb.Append("<td class=\"td_content\" align=\"center\">" + CommentCount + "</td>");
                         if (CommentCount > 0)
                         {
-                            strb.Append("<td class=\"td_content\">&nbsp;" + Convert.ToDateTime(dt.Rows[CommentCount - 1]["BeginTime"]).ToString("yyyy-MM-dd") + "&nbsp;|" + dt.Rows[CommentCount - 1]["UserName"] + "&nbsp;</td>");
+                            strb.Append("<td class=\"td_content\">&nbsp;" + Convert.ToDateTime(dt.Rows[CommentCount - 1]["BeginTime"]).ToString("yyyy-MM-dd") + "&nbsp;|" + Server.HtmlEncode(dt.Rows[CommentCount - 1]["UserName"].ToString()) + "&nbsp;</td>");
                         }
                         else
                         {

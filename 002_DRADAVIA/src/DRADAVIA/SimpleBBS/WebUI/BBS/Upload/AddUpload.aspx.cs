@@ -56,11 +56,11 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Upload
 
                 if (fType.Rows[i]["Id"].ToString() == ParentId)
                 {
-                    strb2.Append(" <option value=\"" + fType.Rows[i]["Id"].ToString() + "\" selected>" + fType.Rows[i]["TypeName"].ToString() + "</option>");
+                    strb2.Append(" <option value=\"" + fType.Rows[i]["Id"].ToString() + "\" selected>" + Server.HtmlEncode(fType.Rows[i]["TypeName"].ToString()) + "</option>");
                 }
                 else
                 {
-                    strb2.Append(" <option value=\"" + fType.Rows[i]["Id"].ToString() + "\" >" + fType.Rows[i]["TypeName"].ToString() + "</option>");
+                    strb2.Append(" <option value=\"" + fType.Rows[i]["Id"].ToString() + "\" >" + Server.HtmlEncode(fType.Rows[i]["TypeName"].ToString()) + "</option>");
 
 
                 }

@@ -35,11 +35,11 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Upload
 
                     if (DtType.Rows[i]["Id"].ToString() == TypeId)
                     {
-                        strb.Append(" <option value=\"" + DtType.Rows[i]["Id"].ToString() + "\" selected>" + DtType.Rows[i]["TypeName"].ToString() + "</option>");
+                        strb.Append(" <option value=\"" + DtType.Rows[i]["Id"].ToString() + "\" selected>" + Server.HtmlEncode(DtType.Rows[i]["TypeName"].ToString()) + "</option>");
                     }
                     else
                     {
-                        strb.Append(" <option value=\"" + DtType.Rows[i]["Id"].ToString() + "\" >" + DtType.Rows[i]["TypeName"].ToString() + "</option>");
+                        strb.Append(" <option value=\"" + DtType.Rows[i]["Id"].ToString() + "\" >" + Server.HtmlEncode(DtType.Rows[i]["TypeName"].ToString()) + "</option>");
 
 
                     }

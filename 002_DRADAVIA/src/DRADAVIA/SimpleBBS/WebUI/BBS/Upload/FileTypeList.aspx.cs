@@ -31,21 +31,21 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Upload
                         strb.Append("<ul>");
                         strb.Append("<li class=\"li_title\">");
 
-                        strb.Append("<span ><a href=\"UploadList.aspx?ParentId="+dt.Rows[i]["Id"]+"\">"+dt.Rows[i]["TypeName"]+"</a></span>");
+                        strb.Append("<span ><a href=\"UploadList.aspx?ParentId="+dt.Rows[i]["Id"]+"\">"+Server.HtmlEncode(dt.Rows[i]["TypeName"].ToString())+"</a></span>");
                         
                         strb.Append("</li>");
                         DataTable dt1 = bll.GetUploadList(dt.Rows[i]["Id"].ToString());
                         for (int j = 0; j < dt1.Rows.Count; j++)
                         {
                             strb.Append("<li class=\"li_content\">");
-                            strb.Append("<span>" + dt1.Rows[j]["TypeName"] + "</span>");
+                            strb.Append("<span>" + Server.HtmlEncode(dt1.Rows[j]["TypeName"].ToString()) + "</span>");
                             strb.Append("</li>");
                             strb.Append("<li>");
                             strb.Append("<span>");
                           DataTable dt2= bll.GetUploadList(dt1.Rows[j]["Id"].ToString());
                           for (int k = 0; k < dt2.Rows.Count; k++)
                           {
-                              strb.Append("*" + dt2.Rows[k]["TypeName"] + "  ");
+                              strb.Append("*" + Server.HtmlEncode(dt2.Rows[k]["TypeName"].ToString()) + "  ");
                           }
                           strb.Append("</span>");
                           strb.Append("</li>");

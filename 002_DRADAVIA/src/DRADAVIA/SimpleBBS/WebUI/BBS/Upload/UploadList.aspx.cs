@@ -42,25 +42,25 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Upload
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         strb.Append("<tr height=\"28\" class=\"tr_content\">");
-                        strb.Append(" <td class=\"td_content\" align=\"center\">" + dt.Rows[i]["FileName"] + "</td>");
+                        strb.Append(" <td class=\"td_content\" align=\"center\">" + Server.HtmlEncode(dt.Rows[i]["FileName"].ToString()) + "</td>");
 
 
-                        strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["FileVersion"] + "</td>");
+                        strb.Append("<td class=\"td_content\" align=\"center\">" + Server.HtmlEncode(dt.Rows[i]["FileVersion"].ToString()) + "</td>");
 
-                        strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["FileSize"] + "</td>");
+                        strb.Append("<td class=\"td_content\" align=\"center\">" + Server.HtmlEncode(dt.Rows[i]["FileSize"].ToString()) + "</td>");
                         strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["BeginTime"] + "</td>");
-                        strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["FileType"] + "</td>");
+                        strb.Append("<td class=\"td_content\" align=\"center\">" + Server.HtmlEncode(dt.Rows[i]["FileType"].ToString()) + "</td>");
                         strb.Append("<td class=\"td_content\" align=\"center\">" + dt.Rows[i]["DownLoadTimes"] + "</td>");
                         if (UserName == "admin")
                         {
-                            strb.Append("<td style=\"text-align:center\"><a href=\"" + dt.Rows[i]["FileUrl"] + "\">下载</a>&nbsp;&nbsp;<a href=\"javascript:;\"   class='EditUpload'  FileId='"+dt.Rows[i]["Id"]+"'>编辑</a>&nbsp;&nbsp;<a href=\"javascript:;\"   class='DeleteUpload'  FileId='"+dt.Rows[i]["Id"]+"'>删除</a></td>");
+                            strb.Append("<td style=\"text-align:center\"><a href=\"" + Server.HtmlEncode(dt.Rows[i]["FileUrl"].ToString()) + "\">下载</a>&nbsp;&nbsp;<a href=\"javascript:;\"   class='EditUpload'  FileId='"+dt.Rows[i]["Id"]+"'>编辑</a>&nbsp;&nbsp;<a href=\"javascript:;\"   class='DeleteUpload'  FileId='"+dt.Rows[i]["Id"]+"'>删除</a></td>");
                         }
                         else
                         {
-                            strb.Append("<td style=\"text-align:center\"><a href=\"" + dt.Rows[i]["FileUrl"] + "\">下载</a></td>");
+                            strb.Append("<td style=\"text-align:center\"><a href=\"" + Server.HtmlEncode(dt.Rows[i]["FileUrl"].ToString()) + "\">下载</a></td>");
                         }
                         strb.Append("</tr>");
-                        strR.Append(" <li><a href=\"javascript:;\">"+dt.Rows[i]["FileName"]+"</a></li>");
+                        strR.Append(" <li><a href=\"javascript:;\">"+Server.HtmlEncode(dt.Rows[i]["FileName"].ToString())+"</a></li>");
                     }
                 }
                 else

@@ -7,8 +7,6 @@
     <uc:Header ID="MyHeader" runat="server" />
     <form data-post="/ashx/Article.ashx" id="ArticleForm">
         <input type="hidden" name="Flag" value="Add" />
-        <input type="hidden" name="UserId" value="<%= Session["UserId"] %>" />
-        <input type="hidden" name="UserName" value="<%= Session["UserName"] %>" />
         <label>分类</label><%= strb %><br />
         <label>标题</label><input type="text" name="Title" size="60" /><br />
         <label>内容</label><textarea name="CContent" rows="10" cols="80"></textarea><br />

@@ -13,8 +13,6 @@
         <input type="hidden" name="Flag" value="CommentAdd" />
         <input type="hidden" name="ArticleId" value="<%= Server.HtmlEncode(Id) %>" />
         <input type="hidden" name="ParentId" value="<%= Server.HtmlEncode(Id) %>" />
-        <input type="hidden" name="UserId" value="<%= Session["UserId"] %>" />
-        <input type="hidden" name="UserName" value="<%= Session["UserName"] %>" />
         <textarea name="CContent" rows="5" cols="80"></textarea><br />
         <input type="submit" value="回复" />
     </form>

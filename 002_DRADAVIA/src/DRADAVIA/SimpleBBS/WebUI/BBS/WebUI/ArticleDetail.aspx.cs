@@ -41,8 +41,8 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.WebUI
                 for (int i = 0; i < DtComment.Rows.Count; i++)
                 {
                     strb.Append("<div class=\"Article_Submit\">");
-                    strb.Append("<span>#" + (i + 1).ToString() + "楼 "+DtComment.Rows[i]["BeginTime"]+" "+DtComment.Rows[i]["UserName"]+"</span>");
-                    strb.Append("<p>"+DtComment.Rows[i]["CContent"]+"</p>");
+                    strb.Append("<span>#" + (i + 1).ToString() + "楼 "+DtComment.Rows[i]["BeginTime"]+" "+Server.HtmlEncode(DtComment.Rows[i]["UserName"].ToString())+"</span>");
+                    strb.Append("<p>"+Server.HtmlEncode(DtComment.Rows[i]["CContent"].ToString())+"</p>");
                     strb.Append(" </div>");
                 }
 

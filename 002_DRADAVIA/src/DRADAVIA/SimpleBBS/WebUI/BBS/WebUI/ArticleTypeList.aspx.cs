@@ -66,8 +66,8 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.WebUI
                             strb.Append("<tr height=\"28\"  class=\"tr_content\">");
                             strb.Append("<td class=\"td_content\" align=\"center\">");
                             strb.Append("<img src=\"/images/bbsmail.gif\" /></td>");
-                            strb.Append("<td class=\"td_content\">&nbsp;<a href=\"/BBS/WebUI/ArticleDetail.aspx?Id=" + DtArticle.Rows[j]["Id"].ToString() + "\" title=\"fsdsdf\">" + DtArticle.Rows[j]["Title"] + "</a></td>");
-                            strb.Append("<td class=\"td_content\" align=\"center\">" + DtArticle.Rows[j]["UserName"] + "</td>");
+                            strb.Append("<td class=\"td_content\">&nbsp;<a href=\"/BBS/WebUI/ArticleDetail.aspx?Id=" + DtArticle.Rows[j]["Id"].ToString() + "\" title=\"fsdsdf\">" + Server.HtmlEncode(DtArticle.Rows[j]["Title"].ToString()) + "</a></td>");
+                            strb.Append("<td class=\"td_content\" align=\"center\">" + Server.HtmlEncode(DtArticle.Rows[j]["UserName"].ToString()) + "</td>");
                             DataTable DtC = cbll.GetCommentByArticleId(DtArticle.Rows[j]["Id"].ToString());
                             int CommentNum = DtC.Rows.Count;
                             strb.Append("<td class=\"td_content\" align=\"center\">" + CommentNum + "</td>");
@@ -75,7 +75,7 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.WebUI
 
                             if (CommentNum > 0)
                             {
-                                strb.Append("<td>&nbsp;" + Convert.ToDateTime(DtC.Rows[CommentNum - 1]["BeginTime"]).ToString("yyyy-MM-dd") + "&nbsp;|" + DtC.Rows[CommentNum - 1]["UserName"] + "&nbsp;</td>");
+                                strb.Append("<td>&nbsp;" + Convert.ToDateTime(DtC.Rows[CommentNum - 1]["BeginTime"]).ToString("yyyy-MM-dd") + "&nbsp;|" + Server.HtmlEncode(DtC.Rows[CommentNum - 1]["UserName"].ToString()) + "&nbsp;</td>");
                             }
                             else
                             {
