@@ -3,7 +3,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$PWD
-WEB=$ROOT/002_DRADAVIA/src/DRADAVIA/SimpleBBS/WebUI
+WEB=$ROOT/src/DRADAVIA/SimpleBBS/WebUI
 VAR=$ROOT/var
 SQL_PORT=$(grep -o '127\.0\.0\.1,[0-9]*' "$WEB/Web.config" | cut -d, -f2)
 SITE_PORT=${SITE_PORT:-8080}
@@ -26,7 +26,7 @@ wait_port() {
 # start DATABASE_FILE: SQL Server 替身、fastcgi-mono-server4、nginx
 start() {
   mkdir -p "$VAR/nginx-tmp" "$WEB/App_Data"
-  nohup dotnet "$STUB" "$SQL_PORT" "$1" "$ROOT/001_Hospital/src/Schema.sql" > "$VAR/sqlserver.log" 2>&1 &
+  nohup dotnet "$STUB" "$SQL_PORT" "$1" "$ROOT/src/Schema.sql" > "$VAR/sqlserver.log" 2>&1 &
   echo $! > "$VAR/sqlserver.pid"
   wait_port "$SQL_PORT"
   nohup fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:"$FCGI_PORT" > "$VAR/fastcgi.log" 2>&1 &
