@@ -15,13 +15,13 @@ namespace Hospital.DAL
         public DataSet Get()
         {
             DataSet ds = new DataSet();
-            SqlConnection sqlCon = _dbHelper.OleConn;
+            SqlConnection sqlCon = _dbHelper.SqlConn;
             try
             {
                 string sql = " select Name,PassWord from Admin";
                 SqlCommand cmd = new SqlCommand(sql, sqlCon);
-                SqlDataAdapter oda = new SqlDataAdapter(cmd);
-                oda.Fill(ds);
+                SqlDataAdapter sda = new SqlDataAdapter(cmd);
+                sda.Fill(ds);
             }
             catch (Exception)
             {

@@ -6,39 +6,39 @@ namespace Hospital.DAL
 {
     public class DBHelper
     {
-        public SqlConnection _olecon;
+        public SqlConnection _sqlcon;
 
         /// <summary>  
         /// 创建一个连接sql的连接  
         /// </summary>  
-        public SqlConnection OleConn
+        public SqlConnection SqlConn
         {
             get
             {
                 string connectionString = ConfigurationSettings.AppSettings["conn"];
-                if (_olecon == null)
+                if (_sqlcon == null)
                 {
-                    _olecon = new SqlConnection(connectionString);
-                    _olecon.Open();
+                    _sqlcon = new SqlConnection(connectionString);
+                    _sqlcon.Open();
                 }
                 else
                 {
-                    if (_olecon.State == System.Data.ConnectionState.Closed)
+                    if (_sqlcon.State == System.Data.ConnectionState.Closed)
                     {
-                        _olecon = new SqlConnection(connectionString);
-                        _olecon.Open();
+                        _sqlcon = new SqlConnection(connectionString);
+                        _sqlcon.Open();
                     }
                     else
                     {
-                        if (_olecon.State == System.Data.ConnectionState.Broken)
+                        if (_sqlcon.State == System.Data.ConnectionState.Broken)
                         {
-                            _olecon.Close();
-                            _olecon = new SqlConnection(connectionString);
-                            _olecon.Open();
+                            _sqlcon.Close();
+                            _sqlcon = new SqlConnection(connectionString);
+                            _sqlcon.Open();
                         }
                     }
                 }
-                return _olecon;
+                return _sqlcon;
             }
         }
 

@@ -11,12 +11,12 @@ namespace Hospital.DAL
         public DataSet Get(string sql)
         {
             DataSet ds = new DataSet();
-            SqlConnection sqlCon = _dbHelper.OleConn;
+            SqlConnection sqlCon = _dbHelper.SqlConn;
             try
             {
                 SqlCommand cmd = new SqlCommand(sql, sqlCon);
-                SqlDataAdapter oda = new SqlDataAdapter(cmd);
-                oda.Fill(ds);
+                SqlDataAdapter sda = new SqlDataAdapter(cmd);
+                sda.Fill(ds);
             }
             catch (Exception)
             {
@@ -33,7 +33,7 @@ namespace Hospital.DAL
         /// <param name="sqlQuery"></param>
         public void ExcuteSqlQuery(string sqlQuery)
         {
-            SqlConnection sqlCon = _dbHelper.OleConn;
+            SqlConnection sqlCon = _dbHelper.SqlConn;
             try
             {
                 if (sqlCon.State.ToString() == "Open")
@@ -66,15 +66,15 @@ namespace Hospital.DAL
         /// <returns></returns>
         public DataSet GetPatientByName(string name) 
         {
-            SqlConnection sqlCon = _dbHelper.OleConn;
+            SqlConnection sqlCon = _dbHelper.SqlConn;
             DataSet ds = new DataSet();
             try
             {
                 string sql = "SELECT * from Patient where Name=@Name";
                 SqlCommand cmd = new SqlCommand(sql, sqlCon);
                 cmd.Parameters.AddWithValue("@Name", name ?? string.Empty);
-                SqlDataAdapter oda = new SqlDataAdapter(cmd);
-                oda.Fill(ds);
+                SqlDataAdapter sda = new SqlDataAdapter(cmd);
+                sda.Fill(ds);
             }
             catch (Exception)
             {
@@ -93,7 +93,7 @@ namespace Hospital.DAL
         /// <returns></returns>
         public int ExecuteNonQuery(string sql, params SqlParameter[] parameters)
         {
-            SqlConnection sqlCon = _dbHelper.OleConn;
+            SqlConnection sqlCon = _dbHelper.SqlConn;
             try
             {
                 SqlCommand cmd = new SqlCommand(sql, sqlCon);
@@ -111,7 +111,7 @@ namespace Hospital.DAL
         }
         public int DeletForm(string id)
         {
-            SqlConnection sqlCon = _dbHelper.OleConn;
+            SqlConnection sqlCon = _dbHelper.SqlConn;
             int result = 0;
             try 
             {
