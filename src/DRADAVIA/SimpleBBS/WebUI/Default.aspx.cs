@@ -9,10 +9,10 @@ namespace DRADAVIA.SimpleBBS.WebUI
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            string s=this.Context.Request.Headers.ToString();
+            string headers=this.Context.Request.Headers.ToString();
             string host= this.Context.Request.Headers["Host"].ToString();
-            string g = this.Context.Request.Browser.GatewayVersion;        
-            Response.Write("header:" + HttpUtility.UrlDecode(s));
+            string gatewayVersion = this.Context.Request.Browser.GatewayVersion;        
+            Response.Write("header:" + HttpUtility.UrlDecode(headers));
             Response.Write("<br/>");
             Response.Write("-----------------------------");
             Response.Write("<br/>");
@@ -20,7 +20,7 @@ namespace DRADAVIA.SimpleBBS.WebUI
             Response.Write("<br/>");
             Response.Write("-----------------------------");
             Response.Write("<br/>");
-            Response.Write("GatewayVersion:" + g);
+            Response.Write("GatewayVersion:" + gatewayVersion);
             Response.Write("<br/>");
             Response.Write("-----------------------------");
             Response.Write("<br/>");

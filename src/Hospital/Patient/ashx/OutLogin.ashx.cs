@@ -22,7 +22,7 @@ namespace Hospital.Patient.ashx
                 context.Session["Power"] = "";
 
                 //清空Cookie
-                DateTime dtNow = default(DateTime);
+                DateTime dtNow = DateTime.MinValue;
                 HttpCookie Cookie1 = new HttpCookie("");
                 HttpCookie Cookie2 = new HttpCookie("");
                 TimeSpan tsM = new TimeSpan(0, 6, 0, 0, 0);     //过期时间早于当前时间，使cookie失效

@@ -60,9 +60,8 @@ namespace Hospital.Patient.ashx
 					}
 					if (dt.Rows[0]["IsDel"].ToString() == "0")//用户状态为0时为正常用户
 					{
-					PatientBLL patient_bll = new PatientBLL(); 
-					bool m = patient_bll.PatientLogin(model);
-					if (m == true) //登录成功的时候
+					bool isLogin = bllObj.PatientLogin(model);
+					if (isLogin == true) //登录成功的时候
 					{
 						context.Session["UserName"] = model.Name;
 						context.Session["UserId"] = dt.Rows[0]["Id"].ToString();
@@ -78,7 +77,7 @@ namespace Hospital.Patient.ashx
 						context.Response.AppendCookie(Cookie1);
 						context.Response.AppendCookie(Cookie2);
 					}
-					context.Response.Write("{\"result\":\"" + m + "\",\"Url\":\""+_url+"\"}");
+					context.Response.Write("{\"result\":\"" + isLogin + "\",\"Url\":\""+_url+"\"}");
 					}
 					else
 					{

@@ -108,7 +108,7 @@ namespace DRADAVIA.SimpleBBS.WebUI.ashx
                         file.FileType = FileType;
                         file.DownLoadTimes = 0;
                         file.SortNum = Convert.ToInt32(SortNum);
-                        file.UserName = ((context.Session["UserId"] == null) ? "" : context.Session["UserId"].ToString());
+                        file.UserName = context.Session["UserId"] == null ? "" : context.Session["UserId"].ToString();
                         file.TypeId = TypeId;
                         file.IsDel = 0;
                         file.BeginTime = DateTime.Now.ToString("s");
@@ -125,7 +125,7 @@ namespace DRADAVIA.SimpleBBS.WebUI.ashx
                         file.FileType = FileType;
                         file.DownLoadTimes = 0;
                         file.SortNum = Convert.ToInt32(SortNum);
-                        file.UserName = ((context.Session["UserId"] == null) ? "" : context.Session["UserId"].ToString());
+                        file.UserName = context.Session["UserId"] == null ? "" : context.Session["UserId"].ToString();
                         file.TypeId = TypeId;
                         file.IsDel = 0;
                         file.BeginTime = DateTime.Now.ToString("s");

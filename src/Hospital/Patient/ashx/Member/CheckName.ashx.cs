@@ -22,9 +22,9 @@ namespace Hospital.Patient.ashx.Member
 				model.Name = username;
 				PatientBLL patient_bll = new PatientBLL();
 				//调用BLL中判断用户名是否可用的方法
-				string DtInfo = patient_bll.Checkname(model);
+				string checkResult = patient_bll.Checkname(model);
 				//如果返回true则表示用户名可用，否则用户名已存在
-				if (DtInfo == "true")
+				if (checkResult == "true")
 				{
 					//返回至客户端 
 					context.Response.Write("{\"info\":\"用户名可以使用！\",\"status\":\"y\"}");  //此处责回实体对象:Json

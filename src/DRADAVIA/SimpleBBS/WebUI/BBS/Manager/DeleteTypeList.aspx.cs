@@ -30,8 +30,8 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Manager
 
              if (UserName != "admin")
             {
-                string WelteLio = ConfigurationManager.AppSettings["weltelio"].ToString();
-                Response.Redirect( WelteLio + @"/BBS/Account/Plogin.aspx?Url=" + WelteLio + @"/BBS/Manager/DeleteTypeList.aspx");
+                string url = ConfigurationManager.AppSettings["weltelio"].ToString();
+                Response.Redirect( url + @"/BBS/Account/Plogin.aspx?Url=" + url + @"/BBS/Manager/DeleteTypeList.aspx");
                    
             }
             

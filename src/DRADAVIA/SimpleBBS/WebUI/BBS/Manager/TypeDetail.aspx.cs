@@ -28,8 +28,8 @@ namespace DRADAVIA.SimpleBBS.WebUI.BBS.Manager
             if (UserName != "admin")
             {
                 Response.Write("<script>alert('请使用管理员账号登陆！')</script>");
-                string WelteLio = ConfigurationManager.AppSettings["weltelio"].ToString();
-                Response.Redirect( WelteLio + @"/BBS/Account/Plogin.aspx?Url=" + WelteLio + @"/BBS/Manager/TypeDetail.aspx");
+                string url = ConfigurationManager.AppSettings["weltelio"].ToString();
+                Response.Redirect( url + @"/BBS/Account/Plogin.aspx?Url=" + url + @"/BBS/Manager/TypeDetail.aspx");
             }
             
             TypeId = Request.QueryString["TypeId"] == null ? "" : Request.QueryString["TypeId"].ToString();
